@@ -1,0 +1,60 @@
+using System;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class gearsToActivateBridge : UnityEngine.MonoBehaviour
+{
+	public int gearNumber;
+
+	/// <summary>
+	/// The gear mirrors its gotGear flag. Collected, it spins, Render_Objects is off and the
+	/// renderer is forced on. Uncollected, it stops and Render_Objects is on again, with the
+	/// renderer left as is. This needs "Rotation" and "Render_Objects" components.
+	/// </summary>
+	public virtual void Update()
+	{
+		bool flag = true;
+		if (gearNumber == 0)
+		{
+			if (crystalBridgeController.gotGear0 == flag)
+			{
+				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", true);
+				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", false);
+				renderer.enabled = true;
+			}
+			else
+			{
+				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", false);
+				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", true);
+			}
+		}
+		if (gearNumber == 1)
+		{
+			if (crystalBridgeController.gotGear1 == flag)
+			{
+				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", true);
+				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", false);
+				renderer.enabled = true;
+			}
+			else
+			{
+				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", false);
+				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", true);
+			}
+		}
+		if (gearNumber == 2)
+		{
+			if (crystalBridgeController.gotGear2 == flag)
+			{
+				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", true);
+				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", false);
+				renderer.enabled = true;
+			}
+			else
+			{
+				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", false);
+				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", true);
+			}
+		}
+	}
+}
