@@ -242,6 +242,10 @@ public class FPCStatusJS : MonoBehaviour
 		// Synced first so the opening frame does not see a health change and show the damage
 		// effect.
 		this.healthPrev = FPCStatusJS.health;
+		if (this.damageGUI != null)
+		{
+			this.damageGUI.SendMessage("SetDamageFadeTime", this.damageFadeTime);
+		}
 		if (this.healthGUI != null)
 		{
 			this.HealthScript = (FPCVariableBarJS)this.healthGUI.GetComponent(typeof(FPCVariableBarJS));

@@ -54,6 +54,27 @@ public class Glasses : UnityEngine.MonoBehaviour
 	}
 
 	/// <summary>
+	/// Escape pauses: control and both mouse looks stop until the pause menu's CONTINUE. Once the
+	/// glasses are found, G puts them on or takes them off while not paused.
+	/// </summary>
+	public virtual void Update()
+	{
+		if (UnityEngine.Input.GetKeyDown("escape"))
+		{
+			pauseGame = true;
+			FPCCharacterMotorJS.canControl = false;
+			(GetComponent(typeof(FPCMouseLookJS)) as FPCMouseLookJS).enabled = false;
+			(mainController.GetComponent(typeof(FPCMouseLookJS)) as FPCMouseLookJS).enabled = false;
+			UnityEngine.Screen.lockCursor = false;
+		}
+		if (World.foundGlasses == 1 && !pauseGame && UnityEngine.Input.GetKeyDown("g"))
+		{
+			glasses = !glasses;
+			UnityEngine.AudioSource.PlayClipAtPoint(glassesSound, transform.position);
+		}
+	}
+
+	/// <summary>
 	/// While playing, this draws the glasses icon. glassesIcon needs three entries: 0 not found
 	/// yet, 1 found but off, 2 worn (drawn over the vignette). While paused, it draws the menu
 	/// instead.

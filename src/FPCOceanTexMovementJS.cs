@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+#pragma warning disable 1591
+
+/// <summary>
+/// Sits on the underwater plane and scrolls its material's texture every frame.
+/// </summary>
+[Serializable]
+public class FPCOceanTexMovementJS : MonoBehaviour
+{
+	public Vector2 scrollSpeed;
+	public FPCOceanTexMovementJS()
+	{
+		scrollSpeed = new Vector2(0.05f, 0.05f);
+	}
+	
+	public virtual void Update()
+	{
+		renderer.material.mainTextureOffset = renderer.material.mainTextureOffset + scrollSpeed * Time.deltaTime;
+	}
+}
