@@ -100,7 +100,7 @@ public static class Levels
 		Add<AudioSource>(sundial);
 		var dial = Add<Sundial>(sundial);
 		dial.interact = Texs("interact", 2);
-		dial.target = sundial.transform;
+		dial.target = Target(sundial);
 		dial.audioEffect = Clip("audioEffect");
 		dial.sundial = Make("SundialModel", 0, 1, 20, sundial.transform);
 		dial.sundialActivated = Make("SundialActivated", 0, 1, 20, sundial.transform);
@@ -115,7 +115,7 @@ public static class Levels
 		pickup.energyText = Texts("energyText");
 		pickup.interact = Texs("interact", 2);
 		pickup.audioEffect = Clips("audioEffect", 3);
-		pickup.target = energy.transform;
+		pickup.target = Target(energy);
 		pickup.customSkin = Skin("customSkin");
 
 		var telescope = Add<Tree_Telescope>(Zone("Tree_Telescope", 20, 20));
@@ -123,7 +123,7 @@ public static class Levels
 		telescope.telescopeCamera = Camera("TelescopeCamera", 20, 8, 20);
 		telescope.telescopeCamera.SetActive(false);
 		telescope.interact = Texs("interact", 2);
-		telescope.target = telescope.transform;
+		telescope.target = Target(telescope.gameObject);
 
 		var sunZone = Zone("sunEnergy", 30, 20);
 		Add<Rotation>(sunZone);
@@ -134,7 +134,7 @@ public static class Levels
 		sun.energyCamera.SetActive(false);
 		sun.fg = Make("fg", 30, 3, 20);
 		sun.interact = Texs("interact", 2);
-		sun.target = sunZone.transform;
+		sun.target = Target(sunZone);
 
 		string[] portals = { "MoonPortal", "SunPortal", "GearPortal" };
 		for(int i = 0; i < 3; i++)
@@ -147,7 +147,7 @@ public static class Levels
 			portal.isGear = i == 2;
 			portal.audioComplete = Clip("audioComplete");
 			portal.interact = Texs("interact", 2);
-			portal.target = zone.transform;
+			portal.target = Target(zone);
 			portal.respawnPoint = respawnPoints[7];
 			portal.mainController = playerTransform;
 		}
@@ -201,7 +201,7 @@ public static class Levels
 			panel.ticTac = Clip("ticTac");
 			panel.ticTacFast = Clip("ticTacFast");
 			panel.interact = Texs("interact", 2);
-			panel.target = zone.transform;
+			panel.target = Target(zone);
 			var platforms = Make("Final_PlatformGear1_" + n, 25 + 5 * n, 0, 50);
 			Make("Final_PlatformGear1_" + n + "Piece", 25 + 5 * n, 0, 50, platforms.transform);
 			var gears = Add<Final_PlatformGear1>(platforms);
@@ -259,7 +259,7 @@ public static class Levels
 		var camera = Camera("Main Camera", 0, 1.8f, 0);
 		camera.transform.parent = player.transform;
 		Add<AudioSource>(camera);
-		Solid(camera, 0.2f, 0.2f, 0.2f);
+		Trigger(camera, 0.2f, 0.2f, 0.2f, 0);
 		Add<Rigidbody>(camera).isKinematic = true;
 		Add<FPCMouseLookJS>(camera).verticalLook = true;
 		var glasses = Add<Glasses>(camera);
@@ -309,6 +309,15 @@ public static class Levels
 		Add<GUITexture>(Make(name + "Back", 0, 0, 0, parent.transform)).pixelInset = new Rect(20, y, 200, 16);
 		Add<FPCVariableBarJS>(bar);
 		return bar;
+	}
+
+	/// <summary>
+	/// The point a prompt is drawn at: above the place, ahead of a player who faces forward.
+	/// </summary>
+	static Transform Target(GameObject place)
+	{
+		var p = place.transform.position;
+		return Make(place.name + "Target", p.x, p.y + 1, p.z + 3, place.transform).transform;
 	}
 
 	static GameObject Zone(string name, float x, float z)

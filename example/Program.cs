@@ -107,8 +107,9 @@ public static class Program
 		if(value == null) return "null";
 		if(value is Material) return ((Material)value).name + "(alpha " + ((Material)value).color.a.ToString("F2") + ")";
 		if(value is Color) return "alpha " + ((Color)value).a.ToString("F2");
-		if(value is IEnumerable && !(value is string)) return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(Format)) + "]";
-		if(value is UnityEngine.Object || value is string || value.GetType().IsPrimitive || value.GetType().IsEnum || value.GetType().Assembly == typeof(Component).Assembly) return value.ToString();
+		if(value is UnityEngine.Object || value is string || value.GetType().IsPrimitive || value.GetType().IsEnum) return value.ToString();
+		if(value is IEnumerable) return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(Format)) + "]";
+		if(value.GetType().Assembly == typeof(Component).Assembly) return value.ToString();
 		return "{" + string.Join(" ", value.GetType().GetFields().Select(f => f.Name + "=" + Format(f.GetValue(value)))) + "}";
 	}
 

@@ -704,11 +704,18 @@ public class FPCStatusJS : MonoBehaviour
 
 	private void DetectKeyboardStatus()
 	{
+		// These toggle on every press even in hold mode, and they only matter in toggle mode.
 		if (Input.GetButtonDown("Run"))
 		{
-			// This toggles on every Run press even in hold mode, and it only matters in toggle
-			// mode.
 			this.isSprintNotSustainedActive = !this.isSprintNotSustainedActive;
+		}
+		if (Input.GetButtonDown("Crouch"))
+		{
+			this.isCrouchNotSustainedActive = !this.isCrouchNotSustainedActive;
+		}
+		if (Input.GetButtonDown("Prone"))
+		{
+			this.isProneNotSustainedActive = !this.isProneNotSustainedActive;
 		}
 		if (Input.GetButtonDown("Jump"))
 		{
