@@ -14,10 +14,13 @@ public abstract class GameTest
 		Host.Reset(typeof(World).Assembly);
 	}
 
+	/// <summary>
+	/// Loads the level and plays its first second, as a player would have seen it by then.
+	/// </summary>
 	protected static void Start(int level)
 	{
 		Levels.Start(level);
-		Host.Frame();
+		Host.Run(1);
 	}
 
 	protected static GameObject Find(string name)
@@ -41,6 +44,11 @@ public abstract class GameTest
 		Host.Run(0.1f);
 	}
 
+	protected static int PlayedCount(string clip)
+	{
+		return Host.Played.Count(c => c == clip);
+	}
+
 	protected static bool Drew(string what)
 	{
 		return Host.Drawn.Any(d => d.what == what);
@@ -50,6 +58,7 @@ public abstract class GameTest
 	{
 		var button = Host.Drawn.Last(d => d.kind == "button" && d.what == caption);
 		Host.Click(button.rect.x + 1, button.rect.y + 1);
+		Host.Frame();
 		Host.Frame();
 	}
 }
