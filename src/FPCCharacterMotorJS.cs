@@ -106,7 +106,7 @@ public class FPCCharacterMotorJS : MonoBehaviour
 		}
 		Vector3 before = transform.position;
 		movement.collisionFlags = controller.Move(velocity * Time.deltaTime);
-		grounded = (movement.collisionFlags & CollisionFlags.Below) != 0;
+		grounded = controller.isGrounded;
 		Vector3 moved = (transform.position - before) / Time.deltaTime;
 		if (grounded && !wasGrounded)
 		{

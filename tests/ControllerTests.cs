@@ -257,6 +257,16 @@ public class ControllerTests : GameTest
 	}
 
 	[Fact]
+	public void ProIndieWaterHandsBothPlanesToTheCameraEffect()
+	{
+		Levels.Start(3);
+		Get<FPCSwimJS>("Player").SwimEffectType = EffectType.Pro_Indie;
+		Host.Frame();
+		Assert.Equal(new[] { Get<Renderer>("DirtyLensPlane"), Get<Renderer>("UnderWaterPlane") }, Get<FPCBumpDistortPreCull>("Main Camera").renderers);
+		Assert.Equal("underwater Pro Indie", Get<Renderer>("UnderWaterPlane").sharedMaterial.name);
+	}
+
+	[Fact]
 	public void DrowningTakesHealthOnceTheAirIsGone()
 	{
 		Levels.Start(3);

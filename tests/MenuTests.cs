@@ -131,6 +131,9 @@ public class MenuTests : GameTest
 		Assert.False(FPCCharacterMotorJS.canControl || Get<FPCMouseLookJS>("Player").enabled || Get<FPCMouseLookJS>("Main Camera").enabled);
 		Host.Key("g");
 		Assert.True(Glasses.glasses);
+		Go("Sundial");
+		Host.Key("f");
+		Assert.Equal(0, Sundial.degree);
 		Click("CONTINUE");
 		Assert.True(FPCCharacterMotorJS.canControl && Get<FPCMouseLookJS>("Player").enabled && Get<FPCMouseLookJS>("Main Camera").enabled);
 		Assert.False(Glasses.pauseGame);

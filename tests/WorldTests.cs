@@ -128,6 +128,11 @@ public class WorldTests : GameTest
 		Assert.Equal(7, World.respawn);
 		Assert.Equal(0, World.currentColor);
 		Assert.Equal(7, PlayerPrefs.GetInt("Respawn"));
+		Host.Load(3);
+		Host.Frame();
+		Assert.True(Get<Animation>("MoonPortal").isPlaying);
+		Go("MoonPortal");
+		Assert.False(Drew("interact0"));
 	}
 
 	[Fact]

@@ -35,8 +35,6 @@ namespace UnityEngine
 
 		public static bool QuitRequested { get { return Application.quit; } }
 
-		public static IEnumerable<GameObject> Objects { get { return Scene.objects; } }
-
 		public static IDictionary<string, int> Prefs { get { return PlayerPrefs.values; } }
 
 		public static GameObject Find(string name)

@@ -110,7 +110,7 @@ namespace UnityEngine
 			if (blocker == null) return false;
 			var normal = Vector3.zero;
 			normal[axis] = -Math.Sign(amount);
-			hits.Add(new ControllerColliderHit { controller = this, collider = blocker, normal = normal, moveDirection = direction, point = transform.position + Centre - Vector3.Scale(normal, HalfSize) });
+			hits.Add(new ControllerColliderHit { collider = blocker, normal = normal, moveDirection = direction, point = transform.position + Centre - Vector3.Scale(normal, HalfSize) });
 			return true;
 		}
 	}
@@ -124,7 +124,6 @@ namespace UnityEngine
 
 	public class ControllerColliderHit
 	{
-		public CharacterController controller;
 		public Collider collider;
 		public Vector3 normal, point, moveDirection;
 
@@ -135,8 +134,7 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
-		public float distance;
+		public Vector3 point;
 		public Collider collider;
 
 		public Transform transform { get { return collider.transform; } }
@@ -178,7 +176,7 @@ namespace UnityEngine
 				best = enter;
 				var normal = Vector3.zero;
 				normal[face] = -Math.Sign(direction[face]);
-				hit = new RaycastHit { collider = c, distance = enter, normal = normal, point = centre + direction * enter - Vector3.Scale(normal, half) };
+				hit = new RaycastHit { collider = c, point = centre + direction * enter - Vector3.Scale(normal, half) };
 			}
 			return hit.collider != null;
 		}
