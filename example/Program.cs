@@ -29,7 +29,7 @@ public static class Program
 			{
 				Run(command, arg);
 			}
-			catch(Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+			catch(Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
 			{
 				Console.WriteLine("bad arguments: " + line);
 			}
@@ -54,8 +54,9 @@ public static class Program
 			break;
 		case "go":
 			var place = Host.Find(arg);
-			if(place) Host.Find("Player").transform.position = place.transform.position;
-			else Console.WriteLine("no object " + arg);
+			var player = Host.Find("Player");
+			if(place && player) player.transform.position = place.transform.position;
+			else Console.WriteLine("no object " + (place ? "Player" : arg));
 			break;
 		case "level": Host.Load(int.Parse(arg)); break;
 		case "look": Look(); break;

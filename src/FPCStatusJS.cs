@@ -704,9 +704,10 @@ public class FPCStatusJS : MonoBehaviour
 
 	private void DetectKeyboardStatus()
 	{
-		// These toggle on every press even in hold mode, and they only matter in toggle mode.
 		if (Input.GetButtonDown("Run"))
 		{
+			// This toggles on every Run press even in hold mode, and it only matters in toggle
+			// mode.
 			this.isSprintNotSustainedActive = !this.isSprintNotSustainedActive;
 		}
 		if (Input.GetButtonDown("Crouch"))

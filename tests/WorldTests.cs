@@ -371,7 +371,7 @@ public class WorldTests : GameTest
 		Go("Yard");
 		FPCStatusJS.health = 0;
 		Host.Frame();
-		Assert.True(Respawn.gameOver);
+		Assert.True(Respawn.gameOver && Fade.fadeIn);
 		Assert.False(FPCCharacterMotorJS.canControl);
 		Host.Run(1.1f);
 		Assert.Equal(Find("RespawnPoint0").transform.position, Player.position);
