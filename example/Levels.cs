@@ -155,6 +155,7 @@ public static class Levels
 		controller.moonPortalObject = Make("MoonPortalObject", 100, 1, 20);
 		controller.sunPortalObject = Make("SunPortalObject", 105, 1, 20);
 		controller.gearPortalObject = Make("GearPortalObject", 110, 1, 20);
+		controller.gearPortalObject.SetActive(false);
 		controller.monumentSymbols = Make("MonumentSymbols", 100, 1, 30);
 		controller.monumentLight = Make("MonumentLight", 105, 1, 30);
 		controller.gearPlatform = Make("GearPlatform", 100, 1, 40);

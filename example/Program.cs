@@ -25,47 +25,69 @@ public static class Program
 			string command = space < 0 ? line : line.Substring(0, space);
 			string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
 			if(command == "quit") return;
+			Action run;
 			try
 			{
-				Run(command, arg);
+				run = Read(command, arg);
 			}
 			catch(Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
 			{
 				Console.WriteLine("bad arguments: " + line);
+				continue;
 			}
+			run();
 		}
 		if(Host.QuitRequested) Console.WriteLine("the game quit");
 	}
 
-	static void Run(string command, string arg)
+	/// <summary>
+	/// Reads the command's typed arguments and returns what it does, so that a fault the game throws
+	/// while it runs is not taken for a bad argument.
+	/// </summary>
+	static Action Read(string command, string arg)
 	{
 		string[] words = arg.Split(' ');
 		switch(command)
 		{
-		case "wait": Host.Run(Number(arg)); break;
-		case "key": Host.Key(arg); break;
-		case "hold": Host.Press(arg); break;
-		case "release": Host.Release(arg); break;
-		case "axis": Host.Axis(arg.Substring(0, arg.LastIndexOf(' ')), Number(words.Last())); break;
-		case "mouse": Host.Mouse(Number(words[0]), Number(words[1])); break;
+		case "wait":
+			float seconds = Number(arg);
+			return () => Host.Run(seconds);
+		case "key": return () => Host.Key(arg);
+		case "hold": return () => Host.Press(arg);
+		case "release": return () => Host.Release(arg);
+		case "axis":
+			string axis = arg.Substring(0, arg.LastIndexOf(' '));
+			float value = Number(words.Last());
+			return () => Host.Axis(axis, value);
+		case "mouse":
 		case "click":
-			Host.Click(Number(words[0]), Number(words[1]));
-			Host.Frame();
-			break;
+			float x = Number(words[0]), y = Number(words[1]);
+			if(command == "mouse") return () => Host.Mouse(x, y);
+			return () =>
+			{
+				Host.Click(x, y);
+				Host.Frame();
+			};
 		case "go":
-			var place = Host.Find(arg);
-			var player = Host.Find("Player");
-			if(place && player) player.transform.position = place.transform.position;
-			else Console.WriteLine("no object " + (place ? "Player" : arg));
-			break;
-		case "level": Host.Load(int.Parse(arg)); break;
-		case "look": Look(); break;
-		case "show": Show(arg); break;
-		case "get": Get(arg); break;
+			return () =>
+			{
+				var place = Host.Find(arg);
+				var player = Host.Find("Player");
+				if(place && player) player.transform.position = place.transform.position;
+				else Console.WriteLine("no object " + (place ? "Player" : arg));
+			};
+		case "level":
+			int level = int.Parse(arg);
+			return () => Host.Load(level);
+		case "look": return Look;
+		case "show": return () => Show(arg);
+		case "get": return () => Get(arg);
 		case "prefs":
-			foreach(var pref in Host.Prefs) Console.WriteLine("  " + pref.Key + " = " + pref.Value);
-			break;
-		default: Console.WriteLine("unknown command: " + command); break;
+			return () =>
+			{
+				foreach(var pref in Host.Prefs) Console.WriteLine("  " + pref.Key + " = " + pref.Value);
+			};
+		default: return () => Console.WriteLine("unknown command: " + command);
 		}
 	}
 
@@ -117,7 +139,7 @@ public static class Program
 	static void Get(string name)
 	{
 		int dot = name.LastIndexOf('.');
-		var type = typeof(World).Assembly.GetType(name.Substring(0, dot)) ?? typeof(Component).Assembly.GetType("UnityEngine." + name.Substring(0, dot));
+		var type = dot < 0 ? null : typeof(World).Assembly.GetType(name.Substring(0, dot)) ?? typeof(Component).Assembly.GetType("UnityEngine." + name.Substring(0, dot));
 		var member = type == null ? null : type.GetMember(name.Substring(dot + 1), BindingFlags.Public | BindingFlags.Static).FirstOrDefault();
 		if(member is FieldInfo) Console.WriteLine("  " + name + " = " + Format(((FieldInfo)member).GetValue(null)));
 		else if(member is PropertyInfo) Console.WriteLine("  " + name + " = " + Format(((PropertyInfo)member).GetValue(null)));

@@ -109,12 +109,14 @@ public class FPCSwimJS : MonoBehaviour
 	
 	/// <summary>
 	/// Called by message from the underwater trigger. Surfacing opens a window of
-	/// waterThresholdTime seconds in which Update keeps the upward part of the swim direction.
+	/// waterThresholdTime seconds in which Update keeps the upward part of the swim direction,
+	/// and leaves the player swimming only if it was still diving: a body that left the water in
+	/// the same step stays out of it.
 	/// </summary>
 	public virtual void SetDivingTime(Boolean isEnteringWater)
 	{
+		FPCStatusJS.isSwimming = !isEnteringWater && FPCStatusJS.isDiving;
 		FPCStatusJS.isDiving = isEnteringWater;
-		FPCStatusJS.isSwimming = !isEnteringWater;
 		if (!isEnteringWater)
 		{
 			thresholdInternalTime = Time.time + waterThresholdTime;

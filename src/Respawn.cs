@@ -3,8 +3,8 @@ using System.Collections;
 
 /// <summary>
 /// Sits on the player. A game over (health at 0) or a fall into a trigger tagged Respawn brings the
-/// player back to respawn point World.respawn behind a fade. The flags stay up until control
-/// returns.
+/// player back to respawn point World.respawn behind a fade and turns the final steps blue again.
+/// The flags stay up until control returns.
 /// </summary>
 public class Respawn : MonoBehaviour
 {
@@ -42,6 +42,7 @@ public class Respawn : MonoBehaviour
 		transform.rotation = respawnPoints[World.respawn].rotation;
 		((FPCCharacterMotorJS)GetComponent(typeof(FPCCharacterMotorJS))).SetVelocity(Vector3.zero);
 		if(gameOver) FPCStatusJS.health = 100;
+		Final_Steps.resetColor = true;
 
 		Fade.fadeIn = false;
 		Fade.fadeOut = true;

@@ -267,7 +267,7 @@ public class ControllerTests : GameTest
 	}
 
 	[Fact]
-	public void DrowningTakesHealthOnceTheAirIsGone()
+	public void DrowningTakesHealthOnceTheAirIsGoneThenRespawnsOnLand()
 	{
 		Levels.Start(3);
 		Get<FPCSwimJS>("Player").diveTime = 1;
@@ -279,6 +279,13 @@ public class ControllerTests : GameTest
 		int health = FPCStatusJS.health;
 		Host.Run(2);
 		Assert.Equal(health - 2, FPCStatusJS.health);
+		FPCStatusJS.health = 1;
+		Host.Run(4);
+		Assert.Equal(Find("RespawnPoint0").transform.position, Player.position);
+		Assert.False(FPCStatusJS.isSwimming || FPCStatusJS.isInWater);
+		Host.Key("Jump");
+		Host.Run(0.3f);
+		Assert.True(Player.position.y > 1.5f);
 	}
 
 	[Fact]

@@ -145,6 +145,7 @@ public class WorldTests : GameTest
 		Portals_Controller.sunComplete = true;
 		Host.Frame();
 		Assert.True(Find("GearPlatform").activeSelf);
+		Assert.False(Find("GearPortalObject").activeSelf);
 		Go("GearPortal");
 		Host.Key("f");
 		Assert.False(Find("GearPlatform").activeSelf);
@@ -234,7 +235,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void FinalStepsTurnYellowOnEntryAndRedOnExitUntilReset()
+	public void FinalStepsTurnYellowOnEntryAndRedOnExitUntilARespawn()
 	{
 		Start(3);
 		Assert.True(Find("BlueStep").activeSelf);
@@ -244,8 +245,8 @@ public class WorldTests : GameTest
 		Assert.True(Find("RedStep").activeSelf && !Find("YellowStep").activeSelf);
 		Go("Final_Steps");
 		Assert.True(Find("RedStep").activeSelf);
-		Final_Steps.resetColor = true;
-		Host.Frame();
+		Go("RespawnZone");
+		Host.Run(1);
 		Assert.True(Find("BlueStep").activeSelf && !Find("RedStep").activeSelf);
 	}
 
