@@ -305,9 +305,9 @@ public static class Levels
 	static GameObject Bar(string name, float y)
 	{
 		var parent = Make(name, 0, 0, 0);
+		Add<GUITexture>(Make(name + "Back", 0, 0, 0, parent.transform)).pixelInset = new Rect(20, y, 200, 16);
 		var bar = Make(name + "Front", 0, 0, 0, parent.transform);
 		Add<GUITexture>(bar).pixelInset = new Rect(20, y, 200, 16);
-		Add<GUITexture>(Make(name + "Back", 0, 0, 0, parent.transform)).pixelInset = new Rect(20, y, 200, 16);
 		Add<FPCVariableBarJS>(bar);
 		return bar;
 	}

@@ -133,7 +133,10 @@ public class FPCSwimJS : MonoBehaviour
 		if (SwimGUI)
 		{
 			SwimScript = (FPCVariableBarJS)SwimGUI.GetComponent(typeof(FPCVariableBarJS));
-			SwimScript.Inicialize(diveTime);
+			if (SwimScript)
+			{
+				SwimScript.Inicialize(diveTime);
+			}
 			if (isSwimFadeable && SwimScript)
 			{
 				// Hides the bar quickly with no wait. It fades in again when the water is entered.
@@ -167,7 +170,10 @@ public class FPCSwimJS : MonoBehaviour
 		{
 			dirtyLensEffectScript.isWaterDrop = isWaterDrop;
 			dirtyLensEffectScript.SetFadeTime(waterDropFadeTime);
-			dirtyLensAnimatedScript.SetFadeTime(waterDropFadeTime);
+			if (dirtyLensAnimatedScript != null)
+			{
+				dirtyLensAnimatedScript.SetFadeTime(waterDropFadeTime);
+			}
 		}
 		// Materials are loaded by name from a Resources folder. Each branch needs the lens script
 		// and the underwater plane found above.
@@ -263,10 +269,8 @@ public class FPCSwimJS : MonoBehaviour
 		// once every healthRatio seconds.
 		if (swimInternalTime == 0f && !(Time.time < healthInternalTime))
 		{
-			// The result is truncated to int. Health 100, healthSubtract 1 and deltaTime 0.016
-			// give 99.984, which is stored as 99, so each tick costs one point while the product
-			// is between 0 and 1.
-			FPCStatusJS.health = (int)((float)FPCStatusJS.health - healthSubtract * Time.deltaTime);
+			// Each tick costs healthSubtract points.
+			FPCStatusJS.health = (int)((float)FPCStatusJS.health - healthSubtract);
 			gameObject.BroadcastMessage("DrownHurt");
 			if (FPCStatusJS.health < 0)
 			{

@@ -48,7 +48,7 @@ public class FPCVariableBarJS : MonoBehaviour
 		}
 		else
 		{
-			behindBar = ((GUITexture)componentArray[0].GetComponent(typeof(GUITexture)) == null) ? componentArray[0].guiTexture : componentArray[1].guiTexture;
+			behindBar = (componentArray[0] != ((MonoBehaviour)this).guiTexture) ? componentArray[0].guiTexture : componentArray[1].guiTexture;
 		}
 		if (behindBar)
 		{
@@ -146,6 +146,7 @@ public class FPCVariableBarJS : MonoBehaviour
 		speed = _speed;
 		fadeIn = false;
 		yield return new WaitForSeconds(_timeToWait);
+		fadeIn = false;
 		fadeOut = true;
 	}
 }

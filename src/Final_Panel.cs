@@ -71,6 +71,8 @@ public class Final_Panel : UnityEngine.MonoBehaviour
 			{
 				showInteract = false;
 				panelEnabled = true;
+				// A restart during the fast tick ends the earlier timer, so it cannot stop the new one.
+				StopAllCoroutines();
 				StartCoroutine(PlatformTimer());
 			}
 		}

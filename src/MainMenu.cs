@@ -57,9 +57,14 @@ public class MainMenu : MonoBehaviour
 		// Calling the resolutions available in the current monitor.
 		Resolution[] resolutions = Screen.resolutions;
 		
-		// Moves up one entry per OnGUI call while the current entry is below 800x600. The index is
+		// A saved index past this monitor's list falls back to its last entry. Moves up one entry per
+		// OnGUI call while the current entry is below 800x600 and a larger one is left. The index is
 		// saved back on every call.
-		if(resolutions[i].width < 800 || resolutions[i].height < 600)
+		if(i > resolutions.Length - 1)
+		{
+			i = resolutions.Length - 1;
+		}
+		if(i < resolutions.Length - 1 && (resolutions[i].width < 800 || resolutions[i].height < 600))
 		{
 			i++;
 		}

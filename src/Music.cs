@@ -12,8 +12,8 @@ public class Music : MonoBehaviour
 	
 	public void PlayMusic()
 	{
-		// Picks an index from 0 to 8, so music needs at least nine clips.
-		audio.clip = music[Random.Range(0, 9)];
+		// Picks any of the assigned clips.
+		audio.clip = music[Random.Range(0, music.Length)];
 		audio.Play ();
 	}
 }

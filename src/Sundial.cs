@@ -89,12 +89,12 @@ public class Sundial : MonoBehaviour {
 		}
 					
 		
+		// After a full turn, the target wraps back to 0.
+		if(degree == 360 && !rotateSundial)
+			degree = 0;
+
 		if(triggerZone == showText)
 		{
-			// After a full turn, the target wraps back to 0.
-			if(degree == 360 && !rotateSundial)
-				degree = 0;
-					
 			if(showInteract == showText)
 				screenPos = Camera.main.WorldToScreenPoint(target.position);
 			

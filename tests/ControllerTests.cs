@@ -164,7 +164,7 @@ public class ControllerTests : GameTest
 	}
 
 	[Fact]
-	public void ToggleModeHoldsCrouchWithoutTheButton()
+	public void ToggleModeHoldsCrouchAndProneWithoutTheButtons()
 	{
 		Start(3);
 		Host.Key("f8");
@@ -174,6 +174,9 @@ public class ControllerTests : GameTest
 		Host.Key("Crouch");
 		Host.Run(1);
 		Assert.False(FPCStatusJS.isCrouched);
+		Host.Key("Prone");
+		Host.Run(1);
+		Assert.True(FPCStatusJS.isProned);
 	}
 
 	[Fact]
@@ -229,6 +232,7 @@ public class ControllerTests : GameTest
 	public void SwimmingDivingAndSurfacing()
 	{
 		Start(3);
+		Assert.Equal(0, Get<GUITexture>("SwimBarBack").color.a);
 		Go("Water");
 		Assert.True(FPCStatusJS.isSwimming && !Motor.enabled);
 		Host.Run(1.5f);
@@ -264,6 +268,19 @@ public class ControllerTests : GameTest
 		Host.Frame();
 		Assert.Equal(new[] { Get<Renderer>("DirtyLensPlane"), Get<Renderer>("UnderWaterPlane") }, Get<FPCBumpDistortPreCull>("Main Camera").renderers);
 		Assert.Equal("underwater Pro Indie", Get<Renderer>("UnderWaterPlane").sharedMaterial.name);
+	}
+
+	[Fact]
+	public void WaterEffectsLoadWithoutTheLensAnimation()
+	{
+		Levels.Start(3);
+		Find("DirtyLensPlane").transform.parent = null;
+		var lens = new GameObject("Lens");
+		lens.transform.parent = Find("Main Camera").transform;
+		lens.AddComponent<Renderer>();
+		lens.AddComponent<FPCDirtyLensEffectJS>();
+		Host.Frame();
+		Assert.Equal("underwater Basic", Get<Renderer>("UnderWaterPlane").sharedMaterial.name);
 	}
 
 	[Fact]

@@ -102,6 +102,21 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void MenuKeepsTheResolutionInsideTheMonitorsList()
+	{
+		PlayerPrefs.SetInt("currentResolution", 9);
+		Start(1);
+		Assert.True(Drew("NEW GAME"));
+		Assert.Equal(4, PlayerPrefs.GetInt("currentResolution"));
+		PlayerPrefs.SetInt("currentResolution", 0);
+		Levels.Start(1);
+		Host.SetResolutions(new Resolution { width = 640, height = 480 }, new Resolution { width = 720, height = 400 });
+		Host.Run(1);
+		Assert.True(Drew("NEW GAME"));
+		Assert.Equal(1, PlayerPrefs.GetInt("currentResolution"));
+	}
+
+	[Fact]
 	public void QuitStopsTheGameFromTheMenuAndFromThePause()
 	{
 		Start(1);

@@ -354,15 +354,19 @@ public class WorldTests : GameTest
 	public void MusicStartsAfterFifteenSecondsThenRepeatsWithinItsInterval()
 	{
 		Start(3);
+		var music = Get<Music>("Music");
+		music.music = new[] { music.music[0] };
 		Host.Run(13.9f);
 		Assert.False(Get<AudioSource>("Music").isPlaying);
 		Host.Run(0.2f);
-		Assert.StartsWith("music", Get<AudioSource>("Music").clip.name);
+		Assert.Equal("music0", Get<AudioSource>("Music").clip.name);
 		Assert.Single(Host.Played);
 		Host.Run(54.8f);
 		Assert.Single(Host.Played);
 		Host.Run(24.2f);
 		Assert.Equal(2, Host.Played.Count);
+		Host.Run(80);
+		Assert.Equal(3, Host.Played.Count);
 	}
 
 	[Fact]

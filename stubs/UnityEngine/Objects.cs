@@ -230,6 +230,11 @@ namespace UnityEngine
 			return StartCoroutine(routine);
 		}
 
+		public void StopAllCoroutines()
+		{
+			Scene.routines.RemoveAll(r => r.owner == this);
+		}
+
 		public void Invoke(string methodName, float time)
 		{
 			Scene.timers.Add(new Timer { owner = this, method = methodName, due = Time.time + time });
