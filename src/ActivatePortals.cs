@@ -39,7 +39,6 @@ public class ActivatePortals : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		bool flag = true;
 		if (UnityEngine.PlayerPrefs.GetInt("Language") == 1)
 		{
 			language = 0;
@@ -51,15 +50,15 @@ public class ActivatePortals : UnityEngine.MonoBehaviour
 		moonPortal = UnityEngine.PlayerPrefs.GetInt("MoonPortal");
 		sunPortal = UnityEngine.PlayerPrefs.GetInt("SunPortal");
 		gearPortal = UnityEngine.PlayerPrefs.GetInt("GearPortal");
-		if (isMoon == flag && moonPortal == 1)
+		if (isMoon && moonPortal == 1)
 		{
 			animation.Play();
 		}
-		if (isSun == flag && sunPortal == 1)
+		if (isSun && sunPortal == 1)
 		{
 			animation.Play();
 		}
-		if (isGear == flag && gearPortal == 1)
+		if (isGear && gearPortal == 1)
 		{
 			animation.Play();
 		}
@@ -67,8 +66,7 @@ public class ActivatePortals : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
-		if (triggerZone == flag)
+		if (triggerZone)
 		{
 			screenPos = UnityEngine.Camera.main.WorldToScreenPoint(target.position);
 			// triggerZone is cleared first so the prompt hides and a held zone cannot repeat the
@@ -79,19 +77,19 @@ public class ActivatePortals : UnityEngine.MonoBehaviour
 				triggerZone = false;
 				animation.Play();
 				UnityEngine.AudioSource.PlayClipAtPoint(audioComplete, UnityEngine.Camera.main.transform.position);
-				if (isMoon == flag)
+				if (isMoon)
 				{
 					UnityEngine.PlayerPrefs.SetInt("MoonPortal", 1);
 					Portals_Controller.moonPortalEnabled = true;
 					moonPortal = 1;
 				}
-				if (isSun == flag)
+				if (isSun)
 				{
 					UnityEngine.PlayerPrefs.SetInt("SunPortal", 1);
 					Portals_Controller.sunPortalEnabled = true;
 					sunPortal = 1;
 				}
-				if (isGear == flag)
+				if (isGear)
 				{
 					UnityEngine.PlayerPrefs.SetInt("GearPortal", 1);
 					Portals_Controller.gearPortalEnabled = true;
@@ -104,8 +102,7 @@ public class ActivatePortals : UnityEngine.MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		bool flag = true;
-		if (triggerZone == flag)
+		if (triggerZone)
 		{
 			// interact needs one texture per language index. GUI y runs top-down and screen points
 			// bottom-up, hence height - y.
@@ -115,20 +112,19 @@ public class ActivatePortals : UnityEngine.MonoBehaviour
 
 	public virtual void OnTriggerStay(UnityEngine.Collider other)
 	{
-		bool flag = true;
 		if (!Glasses.pauseGame)
 		{
 			// The zone arms only while this portal is still locked, so an unlocked portal shows no
 			// prompt. Pausing disarms it.
-			if (isMoon == flag && moonPortal != 1)
+			if (isMoon && moonPortal != 1)
 			{
 				triggerZone = true;
 			}
-			if (isSun == flag && sunPortal != 1)
+			if (isSun && sunPortal != 1)
 			{
 				triggerZone = true;
 			}
-			if (isGear == flag && gearPortal != 1)
+			if (isGear && gearPortal != 1)
 			{
 				triggerZone = true;
 			}

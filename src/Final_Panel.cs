@@ -58,16 +58,15 @@ public class Final_Panel : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
-		if (triggerZone == flag)
+		if (triggerZone)
 		{
-			if (showInteract == flag)
+			if (showInteract)
 			{
 				screenPos = UnityEngine.Camera.main.WorldToScreenPoint(target.position);
 			}
 			// showInteract blocks a second press while the timer runs. OnTriggerStay re-arms it
 			// only after panelEnabled drops.
-			if (UnityEngine.Input.GetKeyDown("f") && showInteract == flag)
+			if (UnityEngine.Input.GetKeyDown("f") && showInteract)
 			{
 				showInteract = false;
 				panelEnabled = true;
@@ -76,7 +75,7 @@ public class Final_Panel : UnityEngine.MonoBehaviour
 				StartCoroutine(PlatformTimer());
 			}
 		}
-		if (panelEnabled == flag)
+		if (panelEnabled)
 		{
 			gear.renderer.enabled = true;
 		}
@@ -86,7 +85,7 @@ public class Final_Panel : UnityEngine.MonoBehaviour
 		}
 		// panelNumber picks which of the three static flags this panel owns. Other values set
 		// none.
-		if (panelEnabled == flag)
+		if (panelEnabled)
 		{
 			if (panelNumber == 1)
 			{
@@ -120,8 +119,7 @@ public class Final_Panel : UnityEngine.MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		bool flag = true;
-		if (triggerZone == flag && showInteract == flag)
+		if (triggerZone && showInteract)
 		{
 			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(screenPos.x, UnityEngine.Screen.height - screenPos.y, 256, 64), interact[language]);
 		}

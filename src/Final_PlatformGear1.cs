@@ -23,12 +23,11 @@ public class Final_PlatformGear1 : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		// Panel 1 uses canActivate, so each change starts one coroutine. Panels 2 and 3 start one
 		// every frame; at 60 fps with waitTime 0.5, about 30 are in flight.
 		if (panelNumber == 1)
 		{
-			if (Final_Panel.panel1Enabled == flag && canActivate == flag)
+			if (Final_Panel.panel1Enabled && canActivate)
 			{
 				StartCoroutine(EnableChildren());
 			}
@@ -39,7 +38,7 @@ public class Final_PlatformGear1 : UnityEngine.MonoBehaviour
 		}
 		if (panelNumber == 2)
 		{
-			if (Final_Panel.panel2Enabled == flag)
+			if (Final_Panel.panel2Enabled)
 			{
 				StartCoroutine(EnableChildren());
 			}
@@ -50,7 +49,7 @@ public class Final_PlatformGear1 : UnityEngine.MonoBehaviour
 		}
 		if (panelNumber == 3)
 		{
-			if (Final_Panel.panel3Enabled == flag)
+			if (Final_Panel.panel3Enabled)
 			{
 				StartCoroutine(EnableChildren());
 			}

@@ -31,16 +31,15 @@ public class Final_Steps : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		// resetColor is static and forces blue every frame while set. The first step entered
 		// clears it for all steps.
-		if (resetColor == flag)
+		if (resetColor)
 		{
 			isBlue = true;
 			isYellow = false;
 			isRed = false;
 		}
-		if (isBlue == flag)
+		if (isBlue)
 		{
 			blueStep.SetActive(true);
 		}
@@ -48,7 +47,7 @@ public class Final_Steps : UnityEngine.MonoBehaviour
 		{
 			blueStep.SetActive(false);
 		}
-		if (isYellow == flag)
+		if (isYellow)
 		{
 			yellowStep.SetActive(true);
 		}
@@ -56,7 +55,7 @@ public class Final_Steps : UnityEngine.MonoBehaviour
 		{
 			yellowStep.SetActive(false);
 		}
-		if (isRed == flag)
+		if (isRed)
 		{
 			redStep.SetActive(true);
 		}
@@ -68,8 +67,7 @@ public class Final_Steps : UnityEngine.MonoBehaviour
 
 	public virtual void OnTriggerEnter(UnityEngine.Collider other)
 	{
-		bool flag = true;
-		if (isBlue == flag)
+		if (isBlue)
 		{
 			isBlue = false;
 			isYellow = true;
@@ -79,9 +77,8 @@ public class Final_Steps : UnityEngine.MonoBehaviour
 
 	public virtual void OnTriggerExit(UnityEngine.Collider other)
 	{
-		bool flag = true;
 		// Exit advances only from yellow, so red stays until a reset.
-		if (isYellow == flag)
+		if (isYellow)
 		{
 			isYellow = false;
 			isRed = true;

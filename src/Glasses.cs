@@ -81,13 +81,12 @@ public class Glasses : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void OnGUI()
 	{
-		bool flag = true;
 		UnityEngine.GUI.skin = customSkin;
 		if (!pauseGame)
 		{
 			if (World.foundGlasses == 1)
 			{
-				if (glasses == flag)
+				if (glasses)
 				{
 					UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), vignettingTexture);
 					// The icon is 128 px square, 50 px from the left, with its bottom edge 50 px
@@ -104,7 +103,7 @@ public class Glasses : UnityEngine.MonoBehaviour
 				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(50, UnityEngine.Screen.height - 178, 128, 128), glassesIcon[0]);
 			}
 		}
-		if (pauseGame == flag)
+		if (pauseGame)
 		{
 			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), pauseBackground);
 			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 256, 100, 512, 256), pauseLogo);

@@ -47,8 +47,6 @@ public class Glasses_Energy : MonoBehaviour {
 	// Update is called once per frame
 	public void  Update (){
 		
-		var isTrue = true;
-		
 		// The field stays on unless the sundial target is exactly 150, which is five turns of 30
 		// from 0.
 		if(Sundial.degree != 150)
@@ -57,7 +55,7 @@ public class Glasses_Energy : MonoBehaviour {
 		else
 			energyField = false;
 		
-		if(disableField == isTrue)
+		if(disableField)
 			{
 				var alphaFade = GetComponent<Renderer>().material.color;
 				
@@ -75,7 +73,7 @@ public class Glasses_Energy : MonoBehaviour {
 				
 			}
 		
-		if(triggerZone == isTrue)
+		if(triggerZone)
 		{
 			
 			if(!showText)
@@ -86,7 +84,7 @@ public class Glasses_Energy : MonoBehaviour {
 			if(Input.GetKeyDown("f") && !showText)
 			{
 				
-				if(energyField == isTrue){
+				if(energyField){
 					AudioSource.PlayClipAtPoint(audioEffect[0],Camera.main.gameObject.transform.position);
 					showText = true;
 				}
@@ -120,22 +118,20 @@ public class Glasses_Energy : MonoBehaviour {
 	
 	public void  OnGUI (){
 		
-		var isTrue = true;
-		
 		GUI.skin = customSkin;
 		
-		if(triggerZone == isTrue){
+		if(triggerZone){
 			
 			if(!showText && !disableField)
 				GUI.DrawTexture(new Rect(screenPos.x,Screen.height - screenPos.y,256, 64),interact[language]);
 				
-			if(showText == isTrue && energyField == isTrue)
+			if(showText && energyField)
 				GUI.Box(new Rect(Screen.width/2 - 256,Screen.height - 180,512,128),energyText[language]);
 		
 			if(!GetComponent<Renderer>().enabled && !gotGlasses)
 				GUI.DrawTexture(new Rect(screenPos.x,Screen.height - screenPos.y,256, 64),interact[language]);
 			
-			if(gotGlasses == isTrue)
+			if(gotGlasses)
 			{
 				
 				if(language == 0)			
@@ -162,10 +158,8 @@ public class Glasses_Energy : MonoBehaviour {
 	
 	public void  OnTriggerExit ( Collider other  ){
 		
-		var isTrue = true;
-		
 		// The leave sound plays only if the energy text was showing.
-		if(showText == isTrue) 
+		if(showText) 
 				AudioSource.PlayClipAtPoint(audioEffect[1],Camera.main.gameObject.transform.position);
 			
 		
@@ -174,7 +168,7 @@ public class Glasses_Energy : MonoBehaviour {
 		showText = false;
 		
 		// After the pickup, leaving the zone removes the object for good.
-		if(gotGlasses == isTrue)
+		if(gotGlasses)
 			this.gameObject.SetActive(false);
 	}
 	

@@ -15,10 +15,8 @@ public class Light_Variation : MonoBehaviour {
 	// Update is called once per frame
 	public void  Update (){
 		
-		var showText = true;
-		
 		// decrease is always the opposite of increase.
-		if(increase == showText)
+		if(increase)
 				
 			decrease = false;
 			
@@ -28,12 +26,12 @@ public class Light_Variation : MonoBehaviour {
 		
 		
 		
-		if(enableVariation == showText)
+		if(enableVariation)
 		{
-			 if(increase==showText)
+			 if(increase)
 			 	light.intensity = light.intensity + variationSpeed * Time.deltaTime;
 			
-			 if(decrease == showText)
+			 if(decrease)
 			 	light.intensity = light.intensity - variationSpeed * Time.deltaTime;
 			
 		}	

@@ -66,8 +66,7 @@ public class Portals_Controller : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
-		if (moonPortalEnabled == flag && !moonComplete)
+		if (moonPortalEnabled && !moonComplete)
 		{
 			moonPortalObject.SetActive(true);
 		}
@@ -75,7 +74,7 @@ public class Portals_Controller : UnityEngine.MonoBehaviour
 		{
 			moonPortalObject.SetActive(false);
 		}
-		if (sunPortalEnabled == flag && !sunComplete)
+		if (sunPortalEnabled && !sunComplete)
 		{
 			sunPortalObject.SetActive(true);
 		}
@@ -85,7 +84,7 @@ public class Portals_Controller : UnityEngine.MonoBehaviour
 		}
 		// The moon platform shows only before the moon portal is unlocked or completed. The sun
 		// platform below follows the same rule.
-		if (moonPortalEnabled == flag || moonComplete == flag)
+		if (moonPortalEnabled || moonComplete)
 		{
 			moonPlatform.SetActive(false);
 		}
@@ -93,7 +92,7 @@ public class Portals_Controller : UnityEngine.MonoBehaviour
 		{
 			moonPlatform.SetActive(true);
 		}
-		if (sunPortalEnabled == flag || sunComplete == flag)
+		if (sunPortalEnabled || sunComplete)
 		{
 			sunPlatform.SetActive(false);
 		}
@@ -103,7 +102,7 @@ public class Portals_Controller : UnityEngine.MonoBehaviour
 		}
 		// The gear platform appears only between both energies being complete and the gear portal
 		// being unlocked.
-		if (moonComplete == flag && sunComplete == flag && !gearPortalEnabled)
+		if (moonComplete && sunComplete && !gearPortalEnabled)
 		{
 			gearPlatform.SetActive(true);
 		}
@@ -112,15 +111,15 @@ public class Portals_Controller : UnityEngine.MonoBehaviour
 			gearPlatform.SetActive(false);
 		}
 		// Nothing here switches the gear portal off, so it stays active once shown.
-		if (gearPortalEnabled == flag)
+		if (gearPortalEnabled)
 		{
 			gearPortalObject.SetActive(true);
 		}
 		// Symbols show only with the glasses on and the moon or sun portal open. With glasses on
 		// and neither open, they keep their last state.
-		if (Glasses.glasses == flag)
+		if (Glasses.glasses)
 		{
-			if (moonPortalEnabled == flag || sunPortalEnabled)
+			if (moonPortalEnabled || sunPortalEnabled)
 			{
 				monumentSymbols.SetActive(true);
 			}
@@ -129,7 +128,7 @@ public class Portals_Controller : UnityEngine.MonoBehaviour
 		{
 			monumentSymbols.SetActive(false);
 		}
-		if (gearPortalEnabled == flag && Glasses.glasses == flag)
+		if (gearPortalEnabled && Glasses.glasses)
 		{
 			monumentLight.SetActive(true);
 		}

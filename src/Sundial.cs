@@ -40,9 +40,7 @@ public class Sundial : MonoBehaviour {
 
 	public void  FixedUpdate (){
 		
-		var showText = true;
-		
-		if (rotateSundial == showText) {
+		if (rotateSundial) {
 			
 			// The dial turns at 20 degrees per second, so one 30 degree step takes 1.5 seconds.
 			transform.Rotate(new Vector3(0,1,0) * 20 *  Time.deltaTime);
@@ -52,8 +50,6 @@ public class Sundial : MonoBehaviour {
 	
 	
 	public void  Update (){
-		
-		var showText = true;
 		
 		if(World.foundGlasses == 1)
 		{
@@ -93,12 +89,12 @@ public class Sundial : MonoBehaviour {
 		if(degree == 360 && !rotateSundial)
 			degree = 0;
 
-		if(triggerZone == showText)
+		if(triggerZone)
 		{
-			if(showInteract == showText)
+			if(showInteract)
 				screenPos = Camera.main.WorldToScreenPoint(target.position);
 			
-			if(Input.GetKeyDown("f") && showInteract == showText){
+			if(Input.GetKeyDown("f") && showInteract){
 				
 				// The prompt stays hidden until the 30 degree turn finishes, so presses cannot
 				// stack.
@@ -114,9 +110,7 @@ public class Sundial : MonoBehaviour {
 	
 	public void  OnGUI (){
 		
-		var showText = true;
-		
-		if(triggerZone == showText && showInteract == showText)
+		if(triggerZone && showInteract)
 			GUI.DrawTexture(new Rect(screenPos.x,Screen.height - screenPos.y,256, 64),interact[language]);
 		
 	}

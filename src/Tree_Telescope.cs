@@ -32,9 +32,7 @@ public class Tree_Telescope : MonoBehaviour {
 	// Update is called once per frame
 	public void  Update (){
 		
-		var showText = true;
-		
-		if(triggerZone == showText)
+		if(triggerZone)
 		{
 		
 			screenPos = Camera.main.WorldToScreenPoint(target.position);
@@ -43,7 +41,7 @@ public class Tree_Telescope : MonoBehaviour {
 			// it returns to the player.
 			if(Input.GetKeyDown("f"))
 				
-				if(showInteract == showText)
+				if(showInteract)
 			{	
 				showInteract = false;
 				
@@ -79,9 +77,7 @@ public class Tree_Telescope : MonoBehaviour {
 	
 	public void  OnGUI (){
 		
-		var showText = true;
-		
-		if(triggerZone == showText && showInteract == showText)
+		if(triggerZone && showInteract)
 			GUI.DrawTexture(new Rect(screenPos.x,Screen.height - screenPos.y,256, 64),interact[language]);
 		
 	}

@@ -10,9 +10,7 @@ public class Tree_fallingPlatform : MonoBehaviour
 	
 	public void  FixedUpdate (){
 		
-		var showText = true;
-	
-		if(dissolve == showText)
+		if(dissolve)
 			
 			{
 				

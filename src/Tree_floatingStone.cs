@@ -8,14 +8,12 @@ public class Tree_floatingStone : MonoBehaviour {
 	// Update is called once per frame
 	public void  Update (){
 		
-		var showText = true;
-		
 		// The alpha is set every frame without fading. These stones show 0.6 with glasses and 0.1
 		// without.
-		if(enableOnGlasses == showText)
+		if(enableOnGlasses)
 		{	
 			
-			if(Glasses.glasses == showText){
+			if(Glasses.glasses){
 			
 			var alphaFade = 0.6f;
 			

@@ -44,19 +44,18 @@ public class crystalBridgeController : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		if (!complete)
 		{
 			// A game over or respawn clears collected gears before the check, so all three must be
 			// gathered without one in between.
-			if (Respawn.gameOver == flag || Respawn.respawnBack == flag)
+			if (Respawn.gameOver || Respawn.respawnBack)
 			{
 				gotGear0 = false;
 				gotGear1 = false;
 				gotGear2 = false;
 			}
 			// Once complete, the state is saved and the reset above no longer runs.
-			if (gotGear0 == flag && gotGear1 == flag && gotGear2 == flag)
+			if (gotGear0 && gotGear1 && gotGear2)
 			{
 				complete = true;
 				this.crystalBridge[0].animation.Play();
@@ -66,7 +65,7 @@ public class crystalBridgeController : UnityEngine.MonoBehaviour
 				UnityEngine.AudioSource.PlayClipAtPoint(audioComplete, UnityEngine.Camera.main.transform.position);
 			}
 		}
-		if (gotGear0 == flag)
+		if (gotGear0)
 		{
 			RuntimeServices.SetProperty(bridgeGear[0].GetComponent("Rotation"), "enabled", true);
 		}
@@ -74,7 +73,7 @@ public class crystalBridgeController : UnityEngine.MonoBehaviour
 		{
 			RuntimeServices.SetProperty(bridgeGear[0].GetComponent("Rotation"), "enabled", false);
 		}
-		if (gotGear1 == flag)
+		if (gotGear1)
 		{
 			RuntimeServices.SetProperty(bridgeGear[1].GetComponent("Rotation"), "enabled", true);
 		}
@@ -82,7 +81,7 @@ public class crystalBridgeController : UnityEngine.MonoBehaviour
 		{
 			RuntimeServices.SetProperty(bridgeGear[1].GetComponent("Rotation"), "enabled", false);
 		}
-		if (gotGear2 == flag)
+		if (gotGear2)
 		{
 			RuntimeServices.SetProperty(bridgeGear[2].GetComponent("Rotation"), "enabled", true);
 		}

@@ -13,10 +13,9 @@ public class gearsToActivateBridge : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		bool flag = true;
 		if (gearNumber == 0)
 		{
-			if (crystalBridgeController.gotGear0 == flag)
+			if (crystalBridgeController.gotGear0)
 			{
 				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", true);
 				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", false);
@@ -30,7 +29,7 @@ public class gearsToActivateBridge : UnityEngine.MonoBehaviour
 		}
 		if (gearNumber == 1)
 		{
-			if (crystalBridgeController.gotGear1 == flag)
+			if (crystalBridgeController.gotGear1)
 			{
 				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", true);
 				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", false);
@@ -44,7 +43,7 @@ public class gearsToActivateBridge : UnityEngine.MonoBehaviour
 		}
 		if (gearNumber == 2)
 		{
-			if (crystalBridgeController.gotGear2 == flag)
+			if (crystalBridgeController.gotGear2)
 			{
 				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", true);
 				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", false);

@@ -37,8 +37,6 @@ public class sunEnergy : MonoBehaviour {
 	
 	public void  Update (){
 		
-		var showText = true;
-		
 		// Runs every frame. This needs a Rotation component on the same object.
 		if(!sunEnergyActivated)
 		{
@@ -59,7 +57,7 @@ public class sunEnergy : MonoBehaviour {
 			GetComponent<Collider>().enabled = false;
 		}
 			
-		if(triggerZone == showText)
+		if(triggerZone)
 		{
 			screenPos = Camera.main.WorldToScreenPoint(target.position);
 			
@@ -88,9 +86,7 @@ public class sunEnergy : MonoBehaviour {
 	
 	public void  OnGUI (){
 		
-		var showText = true;
-		
-		if(triggerZone == showText)
+		if(triggerZone)
 			GUI.DrawTexture(new Rect(screenPos.x,Screen.height - screenPos.y,256, 64),interact[language]);
 		
 	}
