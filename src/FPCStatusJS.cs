@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Publishes the player's movement state through static flags that other scripts read. It also

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
-using UnityScript.Lang;
 
 #pragma warning disable 1591
 #pragma warning disable 0108
@@ -140,7 +138,7 @@ public class FPCSwimJS : MonoBehaviour
 			if (isSwimFadeable && SwimScript)
 			{
 				// Hides the bar quickly with no wait. It fades in again when the water is entered.
-				StartCoroutine_Auto(SwimScript.StartFadeOut((float)15f, 0f));
+				StartCoroutine(SwimScript.StartFadeOut((float)15f, 0f));
 			}
 		}
 		dirtyLensEffectScript = (FPCDirtyLensEffectJS)GetComponentInChildren(typeof(FPCDirtyLensEffectJS));
@@ -258,7 +256,7 @@ public class FPCSwimJS : MonoBehaviour
 			FPCStatusJS.isDiving = false;
 			if (isSwimFadeable && SwimScript)
 			{
-				StartCoroutine_Auto(SwimScript.StartFadeOut(guiFadeSpeed, guiWaitTimeFadeout));
+				StartCoroutine(SwimScript.StartFadeOut(guiFadeSpeed, guiWaitTimeFadeout));
 			}
 		}
 	}

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using Boo.Lang;
-using UnityScript.Lang;
 
 #pragma warning disable 1591
 #pragma warning disable 0108

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// A timed switch: F starts a timer during which this panel's static flag is on and its gear is

@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 /// <summary>
 /// Shows or hides all children following one Final_Panel flag, each change taking effect waitTime
@@ -67,17 +65,9 @@ public class Final_PlatformGear1 : UnityEngine.MonoBehaviour
 		canActivate = true;
 		yield return new UnityEngine.WaitForSeconds(waitTime);
 		// Enumerating a Transform yields its direct children only.
-		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
-		while (enumerator.MoveNext())
+		foreach (UnityEngine.Transform child in transform)
 		{
-			object obj = enumerator.Current;
-			if (!(obj is UnityEngine.Transform))
-			{
-				obj = RuntimeServices.Coerce(obj, typeof(UnityEngine.Transform));
-			}
-			UnityEngine.Transform child = (UnityEngine.Transform)obj;
 			child.gameObject.SetActive(false);
-			UnityRuntimeServices.Update(enumerator, child);
 		}
 		yield break;
 	}
@@ -86,17 +76,9 @@ public class Final_PlatformGear1 : UnityEngine.MonoBehaviour
 	{
 		canActivate = false;
 		yield return new UnityEngine.WaitForSeconds(waitTime);
-		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
-		while (enumerator.MoveNext())
+		foreach (UnityEngine.Transform child in transform)
 		{
-			object obj = enumerator.Current;
-			if (!(obj is UnityEngine.Transform))
-			{
-				obj = RuntimeServices.Coerce(obj, typeof(UnityEngine.Transform));
-			}
-			UnityEngine.Transform child = (UnityEngine.Transform)obj;
 			child.gameObject.SetActive(true);
-			UnityRuntimeServices.Update(enumerator, child);
 		}
 		yield break;
 	}

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Each step goes blue on start, yellow on entry and red on exit, until resetColor forces blue.

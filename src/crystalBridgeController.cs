@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class crystalBridgeController : UnityEngine.MonoBehaviour
@@ -67,27 +65,27 @@ public class crystalBridgeController : UnityEngine.MonoBehaviour
 		}
 		if (gotGear0)
 		{
-			RuntimeServices.SetProperty(bridgeGear[0].GetComponent("Rotation"), "enabled", true);
+			bridgeGear[0].GetComponent<Rotation>().enabled = true;
 		}
 		else
 		{
-			RuntimeServices.SetProperty(bridgeGear[0].GetComponent("Rotation"), "enabled", false);
+			bridgeGear[0].GetComponent<Rotation>().enabled = false;
 		}
 		if (gotGear1)
 		{
-			RuntimeServices.SetProperty(bridgeGear[1].GetComponent("Rotation"), "enabled", true);
+			bridgeGear[1].GetComponent<Rotation>().enabled = true;
 		}
 		else
 		{
-			RuntimeServices.SetProperty(bridgeGear[1].GetComponent("Rotation"), "enabled", false);
+			bridgeGear[1].GetComponent<Rotation>().enabled = false;
 		}
 		if (gotGear2)
 		{
-			RuntimeServices.SetProperty(bridgeGear[2].GetComponent("Rotation"), "enabled", true);
+			bridgeGear[2].GetComponent<Rotation>().enabled = true;
 		}
 		else
 		{
-			RuntimeServices.SetProperty(bridgeGear[2].GetComponent("Rotation"), "enabled", false);
+			bridgeGear[2].GetComponent<Rotation>().enabled = false;
 		}
 	}
 }

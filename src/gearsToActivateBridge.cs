@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class gearsToActivateBridge : UnityEngine.MonoBehaviour
@@ -17,42 +16,42 @@ public class gearsToActivateBridge : UnityEngine.MonoBehaviour
 		{
 			if (crystalBridgeController.gotGear0)
 			{
-				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", true);
-				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", false);
+				GetComponent<Rotation>().enabled = true;
+				GetComponent<Render_Objects>().enabled = false;
 				renderer.enabled = true;
 			}
 			else
 			{
-				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", false);
-				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", true);
+				GetComponent<Rotation>().enabled = false;
+				GetComponent<Render_Objects>().enabled = true;
 			}
 		}
 		if (gearNumber == 1)
 		{
 			if (crystalBridgeController.gotGear1)
 			{
-				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", true);
-				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", false);
+				GetComponent<Rotation>().enabled = true;
+				GetComponent<Render_Objects>().enabled = false;
 				renderer.enabled = true;
 			}
 			else
 			{
-				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", false);
-				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", true);
+				GetComponent<Rotation>().enabled = false;
+				GetComponent<Render_Objects>().enabled = true;
 			}
 		}
 		if (gearNumber == 2)
 		{
 			if (crystalBridgeController.gotGear2)
 			{
-				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", true);
-				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", false);
+				GetComponent<Rotation>().enabled = true;
+				GetComponent<Render_Objects>().enabled = false;
 				renderer.enabled = true;
 			}
 			else
 			{
-				RuntimeServices.SetProperty(GetComponent("Rotation"), "enabled", false);
-				RuntimeServices.SetProperty(GetComponent("Render_Objects"), "enabled", true);
+				GetComponent<Rotation>().enabled = false;
+				GetComponent<Render_Objects>().enabled = true;
 			}
 		}
 	}

@@ -129,11 +129,6 @@ namespace UnityEngine
 			return (T)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(string type)
-		{
-			return components.FirstOrDefault(c => c.GetType().Name == type);
-		}
-
 		public Component[] GetComponents(Type type)
 		{
 			return components.Where(type.IsInstanceOfType).ToArray();
@@ -196,7 +191,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 		public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
 		public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
 
@@ -223,11 +217,6 @@ namespace UnityEngine
 		{
 			Scene.Step(new Routine { owner = this, body = routine });
 			return new Coroutine();
-		}
-
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return StartCoroutine(routine);
 		}
 
 		public void StopAllCoroutines()
