@@ -155,6 +155,5 @@ public class ActivatePortals : UnityEngine.MonoBehaviour
 		mainController.localRotation = respawnPoint.rotation;
 		World.respawn = 7;
 		World.currentColor = 0;
-		yield break;
 	}
 }

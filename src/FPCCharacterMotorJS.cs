@@ -4,7 +4,7 @@ using UnityEngine;
 #pragma warning disable 1591
 
 [Serializable]
-public class FPCCharacterMotorMovement : object
+public class FPCCharacterMotorMovement
 {
 	public float maxForwardSpeed;
 	public float maxSidewaysSpeed;
@@ -31,7 +31,7 @@ public class FPCCharacterMotorMovement : object
 /// The height is what a jump reaches above the point it starts from.
 /// </summary>
 [Serializable]
-public class FPCCharacterMotorJumping : object
+public class FPCCharacterMotorJumping
 {
 	public bool enabled;
 	public float height;

@@ -21,7 +21,7 @@ public class FPCKeyboardGUI : MonoBehaviour
 			// isActive starts false, so the first F5 press shows the texture whatever its initial
 			// state.
 			isActive = !isActive;
-			((MonoBehaviour)this).guiTexture.enabled = isActive;
+			guiTexture.enabled = isActive;
 		}
 	}
 }

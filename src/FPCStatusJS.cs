@@ -198,7 +198,7 @@ public class FPCStatusJS : MonoBehaviour
 
 	private string tagBelow;
 
-	public FPCStatusJS() : base()
+	public FPCStatusJS()
 	{
 		this.useSustainedKey = true;
 		this.damageFadeTime = 1f;
@@ -248,7 +248,7 @@ public class FPCStatusJS : MonoBehaviour
 		if (this.healthGUI != null)
 		{
 			this.HealthScript = (FPCVariableBarJS)this.healthGUI.GetComponent(typeof(FPCVariableBarJS));
-			this.HealthScript.Inicialize((float)FPCStatusJS.health);
+			this.HealthScript.Inicialize(FPCStatusJS.health);
 		}
 		this.controller = (CharacterController)this.GetComponent(typeof(CharacterController));
 		this.motor = (FPCCharacterMotorJS)this.GetComponent(typeof(FPCCharacterMotorJS));
@@ -294,7 +294,7 @@ public class FPCStatusJS : MonoBehaviour
 		{
 			if (this.HealthScript)
 			{
-				this.HealthScript.SetCurrentValue((float)FPCStatusJS.health);
+				this.HealthScript.SetCurrentValue(FPCStatusJS.health);
 			}
 			// The damage effect is shown only on a decrease, never on healing.
 			if (this.healthPrev > FPCStatusJS.health && this.damageGUI != null)
@@ -574,7 +574,7 @@ public class FPCStatusJS : MonoBehaviour
 						float damage = fallSpeed * this.fall.damagePercent;
 						// Damage scales with impact speed and is truncated to int. At 12.7 m/s
 						// with damagePercent 1, 100 - 12.7 = 87.3 becomes 87.
-						FPCStatusJS.health = (int)((float)FPCStatusJS.health - damage);
+						FPCStatusJS.health = (int)(FPCStatusJS.health - damage);
 						if (FPCStatusJS.health < 0)
 						{
 							FPCStatusJS.health = 0;
@@ -903,7 +903,7 @@ public class FPCStatusJS : MonoBehaviour
 					RaycastHit hit = default(RaycastHit);
 					int bulletLayer = LayerMask.NameToLayer("EnemyBullet");
 					// Enemy bullets are excluded so a kick does not register against a projectile.
-					int layerMask = 1 << (bulletLayer & 31);
+					int layerMask = 1 << bulletLayer;
 					layerMask = ~layerMask;
 					Vector3 forward = this.transform.TransformDirection(Vector3.forward);
 					Vector3 bottom = this.transform.position + this.controller.center + Vector3.up * (-this.controller.height * 0.5f);
@@ -983,9 +983,8 @@ public class FPCStatusJS : MonoBehaviour
 		if (!(Time.time < this.aboveKickInternalTime))
 		{
 			RaycastHit hit = default(RaycastHit);
-			string tagName = string.Empty;
 			int enemyLayer = LayerMask.NameToLayer("Enemy");
-			int layerMask = 1 << (enemyLayer & 31);
+			int layerMask = 1 << enemyLayer;
 			Vector3 down = this.transform.TransformDirection(-Vector3.up);
 			Vector3 bottom = this.transform.position + this.controller.center + Vector3.up * (-this.controller.height * 0.5f);
 			Vector3 top = bottom + Vector3.up * this.controller.height;
@@ -993,7 +992,6 @@ public class FPCStatusJS : MonoBehaviour
 			// forward and up, and restores base acceleration.
 			if (Physics.CapsuleCast(bottom, top, this.controller.radius, down, out hit, this.aboveKick.minDistance, layerMask))
 			{
-				tagName = hit.collider.tag.ToLower();
 				CharacterController enemyController = (CharacterController)hit.collider.gameObject.GetComponent(typeof(CharacterController));
 				if (enemyController != null)
 				{
@@ -1402,9 +1400,5 @@ public class FPCStatusJS : MonoBehaviour
 		this.motor.movement.maxAirAcceleration = this.motorAirAccelOrig;
 		this.isChangingAccelvalues = false;
 		FPCStatusJS.isSliding = false;
-	}
-
-	public virtual void Main()
-	{
 	}
 }

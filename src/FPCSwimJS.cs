@@ -11,7 +11,7 @@ using UnityEngine;
 /// and 4 units per second, one cycle every 2 s.
 /// </summary>
 [Serializable]
-public class SwimOptions : object
+public class SwimOptions
 {
 	public float minSpeed;
 	public float maxSpeed;
@@ -29,7 +29,7 @@ public class SwimOptions : object
 /// the water and on every step inside it.
 /// </summary>
 [Serializable]
-public class SwimSprintOptions : object
+public class SwimSprintOptions
 {
 	public bool canSprint;
 	public float minSpeed;
@@ -138,7 +138,7 @@ public class FPCSwimJS : MonoBehaviour
 			if (isSwimFadeable && SwimScript)
 			{
 				// Hides the bar quickly with no wait. It fades in again when the water is entered.
-				StartCoroutine(SwimScript.StartFadeOut((float)15f, 0f));
+				StartCoroutine(SwimScript.StartFadeOut(15f, 0f));
 			}
 		}
 		dirtyLensEffectScript = (FPCDirtyLensEffectJS)GetComponentInChildren(typeof(FPCDirtyLensEffectJS));
@@ -175,18 +175,17 @@ public class FPCSwimJS : MonoBehaviour
 		}
 		// Materials are loaded by name from a Resources folder. Each branch needs the lens script
 		// and the underwater plane found above.
-		EffectType effectType = SwimEffectType;
-		if (effectType == EffectType.Indie)
+		if (SwimEffectType == EffectType.Indie)
 		{
 			dirtyLensEffectScript.WaterDropsMaterial = (Material)Resources.Load("waterdrop Basic", typeof(Material));
 			underwaterPlane.renderer.sharedMaterial = (Material)Resources.Load("underwater Basic", typeof(Material));
 		}
-		else if (effectType == EffectType.Pro)
+		else if (SwimEffectType == EffectType.Pro)
 		{
 			dirtyLensEffectScript.WaterDropsMaterial = (Material)Resources.Load("waterdrop Pro", typeof(Material));
 			underwaterPlane.renderer.sharedMaterial = (Material)Resources.Load("underwater Pro", typeof(Material));
 		}
-		else if (effectType == EffectType.Pro_Indie)
+		else if (SwimEffectType == EffectType.Pro_Indie)
 		{
 			// Pro_Indie adds a component to the main camera and gives it the lens renderer and the
 			// underwater renderer.
@@ -268,7 +267,7 @@ public class FPCSwimJS : MonoBehaviour
 		if (swimInternalTime == 0f && !(Time.time < healthInternalTime))
 		{
 			// Each tick costs healthSubtract points.
-			FPCStatusJS.health = (int)((float)FPCStatusJS.health - healthSubtract);
+			FPCStatusJS.health = FPCStatusJS.health - healthSubtract;
 			gameObject.BroadcastMessage("DrownHurt");
 			if (FPCStatusJS.health < 0)
 			{
@@ -310,14 +309,13 @@ public class FPCSwimJS : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		FPCSwimJS swimmer = this;
 		// Runs before the early return so air also recovers out of water.
-		swimmer.UpdateOxygen();
+		UpdateOxygen();
 		if (!FPCStatusJS.isSwimming && !FPCStatusJS.isDiving)
 		{
 			return;
 		}
-		swimmer.SubstractHealth();
+		SubstractHealth();
 		// Picks up changes to canSprint made while swimming and passes them to the sprint handler.
 		if (canSprintPrev != swimSprint.canSprint)
 		{
@@ -331,7 +329,7 @@ public class FPCSwimJS : MonoBehaviour
 		Vector3 lateralMove = Vector3.zero;
 		if (isLateralMovement)
 		{
-			lateralMove = new Vector3(Input.GetAxis("Horizontal"), (float)0, (float)0);
+			lateralMove = new Vector3(Input.GetAxis("Horizontal"), 0f, 0f);
 			lateralMove = transform.TransformDirection(lateralMove);
 		}
 		// Forward follows the camera, so looking down while pressing forward dives. Backward input
@@ -415,6 +413,6 @@ public class FPCSwimJS : MonoBehaviour
 				motion.y -= gravity * Time.deltaTime;
 			}
 		}
-		CollisionFlags flags = controller.Move(motion);
+		controller.Move(motion);
 	}
 }

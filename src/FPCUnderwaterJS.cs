@@ -27,7 +27,7 @@ public class FPCUnderwaterJS : MonoBehaviour
 	private Transform FPCPro;
 	public FPCUnderwaterJS()
 	{
-		fogColor = new Color(0f, 0.4f, 0.7f, (float)1);
+		fogColor = new Color(0f, 0.4f, 0.7f, 1f);
 		fogDensity = 0.04f;
 	}
 	
@@ -72,7 +72,7 @@ public class FPCUnderwaterJS : MonoBehaviour
 				AudioSource underwaterSound = (AudioSource)underwaterPlane.GetComponentInChildren(typeof(AudioSource));
 				underwaterSound.Play();
 			}
-			if ((FPCSwimJS)FPCPro.GetComponent(typeof(FPCSwimJS)) != null)
+			if (FPCPro.GetComponent(typeof(FPCSwimJS)) != null)
 			{
 				// Read from the swim script on each entry and cleared on exit.
 				waterdropPlane = ((FPCSwimJS)FPCPro.GetComponent(typeof(FPCSwimJS))).dirtyLensPlane.gameObject;

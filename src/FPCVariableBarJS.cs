@@ -36,21 +36,21 @@ public class FPCVariableBarJS : MonoBehaviour
 	/// </summary>
 	public virtual void Awake()
 	{
-		OrigPixelInset = ((MonoBehaviour)this).guiTexture.pixelInset;
-		barOrigAlpha = ((Color)((MonoBehaviour)this).guiTexture.color).a;
+		OrigPixelInset = guiTexture.pixelInset;
+		barOrigAlpha = guiTexture.color.a;
 		// Expects exactly two GUITextures under the parent: this bar and the one behind it.
-		Component[] componentArray = transform.parent.GetComponentsInChildren(typeof(GUITexture));
-		if (((System.Array)componentArray).Length != 2)
+		Component[] barTextures = transform.parent.GetComponentsInChildren(typeof(GUITexture));
+		if (barTextures.Length != 2)
 		{
 			Debug.LogWarning("Something its' wrong with some GUI Bar Inset. Not getting the two bars inside the GUI");
 		}
 		else
 		{
-			behindBar = (componentArray[0] != ((MonoBehaviour)this).guiTexture) ? componentArray[0].guiTexture : componentArray[1].guiTexture;
+			behindBar = (barTextures[0] != guiTexture) ? barTextures[0].guiTexture : barTextures[1].guiTexture;
 		}
 		if (behindBar)
 		{
-			behindBarOrigAlpha = ((Color)behindBar.color).a;
+			behindBarOrigAlpha = behindBar.color.a;
 		}
 	}
 	

@@ -176,6 +176,5 @@ public class Final_Panel : UnityEngine.MonoBehaviour
 			yield return new UnityEngine.WaitForSeconds(2);
 			audio.Stop();
 		}
-		yield break;
 	}
 }

@@ -69,7 +69,6 @@ public class Final_PlatformGear1 : UnityEngine.MonoBehaviour
 		{
 			child.gameObject.SetActive(false);
 		}
-		yield break;
 	}
 
 	public virtual System.Collections.IEnumerator EnableChildren()
@@ -80,6 +79,5 @@ public class Final_PlatformGear1 : UnityEngine.MonoBehaviour
 		{
 			child.gameObject.SetActive(true);
 		}
-		yield break;
 	}
 }

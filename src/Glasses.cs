@@ -188,6 +188,5 @@ public class Glasses : UnityEngine.MonoBehaviour
 		yield return new UnityEngine.WaitForSeconds(1.5f);
 		FPCCharacterMotorJS.canControl = true;
 		UnityEngine.Application.LoadLevel(1);
-		yield break;
 	}
 }

@@ -28,7 +28,6 @@ public class Platform_Lift : UnityEngine.MonoBehaviour
 				FPCCharacterMotorJS.canControl = true;
 			}
 		}
-		yield break;
 	}
 
 	public virtual void OnTriggerExit(UnityEngine.Collider other)

@@ -18,7 +18,6 @@ public class Platform_Move : UnityEngine.MonoBehaviour
 			animation.Play();
 			moved = true;
 		}
-		yield break;
 	}
 
 	public virtual void OnTriggerExit(UnityEngine.Collider other)

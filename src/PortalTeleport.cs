@@ -21,6 +21,5 @@ public class PortalTeleport : UnityEngine.MonoBehaviour
 		Fade.fadeOut = true;
 		mainController.position = targetPlace.position;
 		mainController.localRotation = targetPlace.rotation;
-		yield break;
 	}
 }

@@ -75,10 +75,8 @@ public class Sundial : MonoBehaviour {
 			
 		// When the dial stops, it snaps to the exact target and shows the prompt again.
 		if(rotateSundial == false){
-			var rotation = degree;
-			
 			var angles = transform.localEulerAngles;
-			angles.y = rotation;
+			angles.y = degree;
 			transform.localEulerAngles = angles;	
 		
 			showInteract = true;

@@ -15,23 +15,19 @@ public class Tree_floatingStone : MonoBehaviour {
 			
 			if(Glasses.glasses){
 			
-			var alphaFade = 0.6f;
-			
-			var alphaFade2 = GetComponent<Renderer>().material.color;
+			var alphaFade = GetComponent<Renderer>().material.color;
 				
-				alphaFade2.a = alphaFade;
-			GetComponent<Renderer>().material.color = alphaFade2;
+				alphaFade.a = 0.6f;
+			GetComponent<Renderer>().material.color = alphaFade;
 			
 			}
 			
 			else
 			{
-				var alphaFade = 0.1f;
-			
-			var alphaFade2 = GetComponent<Renderer>().material.color;
+			var alphaFade = GetComponent<Renderer>().material.color;
 				
-				alphaFade2.a = alphaFade;
-			GetComponent<Renderer>().material.color = alphaFade2;
+				alphaFade.a = 0.1f;
+			GetComponent<Renderer>().material.color = alphaFade;
 			}
 		
 		}
@@ -42,23 +38,19 @@ public class Tree_floatingStone : MonoBehaviour {
 			
 			if(!Glasses.glasses){
 			
-			var alphaFade = 0.8f;
-			
-			var alphaFade2 = GetComponent<Renderer>().material.color;
+			var alphaFade = GetComponent<Renderer>().material.color;
 				
-				alphaFade2.a = alphaFade;
-			GetComponent<Renderer>().material.color = alphaFade2;
+				alphaFade.a = 0.8f;
+			GetComponent<Renderer>().material.color = alphaFade;
 			
 			}
 			
 			else
 			{
-				var alphaFade = 0.2f;
-			
-			var alphaFade2 = GetComponent<Renderer>().material.color;
+			var alphaFade = GetComponent<Renderer>().material.color;
 				
-				alphaFade2.a = alphaFade;
-			GetComponent<Renderer>().material.color = alphaFade2;
+				alphaFade.a = 0.2f;
+			GetComponent<Renderer>().material.color = alphaFade;
 			}
 			
 		}

@@ -14,6 +14,5 @@ public class finalPortal : UnityEngine.MonoBehaviour
 		yield return new UnityEngine.WaitForSeconds(1.5f);
 		FPCCharacterMotorJS.canControl = true;
 		UnityEngine.Application.LoadLevel(4);
-		yield break;
 	}
 }

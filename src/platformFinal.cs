@@ -40,7 +40,6 @@ public class platformFinal : UnityEngine.MonoBehaviour
 			collider.enabled = false;
 			other.transform.parent = null;
 		}
-		yield break;
 	}
 
 	/// <summary>
