@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-#pragma warning disable 1591
-
 /// <summary>
 /// Sits on the lens plane. StartAnimation scrolls the renderer's texture for the fade time, so the
 /// water drops run down the lens while they fade.

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-#pragma warning disable 1591
-
 /// <summary>
 /// Added by name to the main camera for the Pro_Indie water effect. FPCSwimJS hands it the lens
 /// renderer and the underwater renderer, so the array exists from the start.

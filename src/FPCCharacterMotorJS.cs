@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-#pragma warning disable 1591
-
 [Serializable]
 public class FPCCharacterMotorMovement
 {

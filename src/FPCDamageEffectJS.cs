@@ -1,11 +1,6 @@
 using System;
 using UnityEngine;
 
-#pragma warning disable 1591
-#pragma warning disable 0108
-#pragma warning disable 0165
-#pragma warning disable 0219
-
 [Serializable]
 public class FPCDamageEffectJS : MonoBehaviour
 {

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-#pragma warning disable 1591
-
 /// <summary>
 /// Sits on the lens plane under the camera. The plane shows the dirty lens when isDirtyLens is
 /// set; on surfacing it shows WaterDropsMaterial at full alpha and fades it out over the fade

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-#pragma warning disable 1591
-
 /// <summary>
 /// Turns its transform from the mouse. On the player it yaws from "Mouse X"; with verticalLook, on
 /// the camera, it pitches from "Mouse Y" within the limits. Glasses switches both off while paused.

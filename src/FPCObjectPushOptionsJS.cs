@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-#pragma warning disable 1591
-
 /// <summary>
 /// Per-object push settings. FPCStatusJS uses them instead of its own push and kick powers when
 /// the pushed body carries this component.

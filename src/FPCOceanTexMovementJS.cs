@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-#pragma warning disable 1591
-
 /// <summary>
 /// Sits on the underwater plane and scrolls its material's texture every frame.
 /// </summary>

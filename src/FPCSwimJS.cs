@@ -1,11 +1,6 @@
 using System;
 using UnityEngine;
 
-#pragma warning disable 1591
-#pragma warning disable 0108
-#pragma warning disable 0165
-#pragma warning disable 0219
-
 /// <summary>
 /// Swim speed is minSpeed plus a ping-pong between 0 and maxSpeed, so the defaults cycle between 1
 /// and 4 units per second, one cycle every 2 s.

@@ -2,11 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-#pragma warning disable 1591
-#pragma warning disable 0108
-#pragma warning disable 0165
-#pragma warning disable 0219
-
 /// <summary>
 /// Sits on the water plane. Its trigger reacts to the object tagged MainCamera, and the root of
 /// that camera receives the swim and sound messages.

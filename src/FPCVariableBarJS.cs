@@ -3,11 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-#pragma warning disable 1591
-#pragma warning disable 0108
-#pragma warning disable 0165
-#pragma warning disable 0219
-
 [Serializable]
 public class FPCVariableBarJS : MonoBehaviour
 {
