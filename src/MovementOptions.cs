@@ -1,6 +1,4 @@
 using UnityEngine;
-using System;
-using System.Linq.Expressions;
 
 // -- KICK
 [System.SerializableAttribute]
