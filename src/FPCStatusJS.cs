@@ -761,7 +761,6 @@ public class FPCStatusJS : MonoBehaviour
 	private void UpdateSideKickState()
 	{
 		RaycastHit hit = default(RaycastHit);
-		bool hasHit = false;
 		Vector3 sideDir = default(Vector3);
 		Vector3 bottom = default(Vector3);
 		Vector3 top = default(Vector3);
@@ -788,10 +787,6 @@ public class FPCStatusJS : MonoBehaviour
 							// height above that. It is cast toward the pressed side for
 							// minDistance.
 							if (Physics.CapsuleCast(bottom, top, this.controller.radius, sideDir, out hit, this.sideKick.minDistance))
-							{
-								hasHit = true;
-							}
-							if (hasHit)
 							{
 								FPCStatusJS.isSideKickDetected = false;
 								FPCStatusJS.isSideKicking = true;
